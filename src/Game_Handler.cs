@@ -765,14 +765,14 @@ public class Game_Handler : MonoBehaviour {
             LevelData data = new LevelData();
             try {
                 // The expected lengths come from the arrays allocated in Start: 30, 16 and 30. A
-                // length mismatch makes ReadArray throw InvalidDataException, which is an
-                // IOException, so the catch returns without changing any state.
+                // length mismatch makes ReadArray throw InvalidDataException and a short file an
+                // IOException; either way the catch returns without changing any state.
                 data.indexJawabanReveal = ReadArray(reader, indexJawabanReveal.Length);
                 data.indexHurufDelete = ReadArray(reader, indexHurufDelete.Length);
                 data.remainingLetter = reader.ReadInt32();
                 data.indexSisaJawabanReveal = ReadArray(reader, indexSisaJawabanReveal.Length);
             }
-            catch (IOException) {
+            catch (System.Exception e) when (e is IOException || e is InvalidDataException) {
                 file.Close();
                 return;
             }

@@ -46,12 +46,11 @@ public class SplashScreen : MonoBehaviour {
 	/// </summary>
 	void SetNotifRate(){
 		if(ObscuredPrefs.GetInt("Rated") != 1){
-		// DayOfYear repeats every year. A value of 45 saved a year ago matches today's 45, so the
-		// counter is not reset.
-		int day = int.Parse(System.DateTime.Now.DayOfYear.ToString());
+		// The whole date as yyyyMMdd, so a start on any other calendar day resets the counter.
+		int day = int.Parse(System.DateTime.Now.ToString("yyyyMMdd"));
 
 		if(!ObscuredPrefs.HasKey("Date")){
-			// 0 is never a DayOfYear, so the first run always resets GameOpen.
+			// 0 is never a date, so the first run always resets GameOpen.
 			ObscuredPrefs.SetInt("Date",0);
 
 		}
