@@ -85,7 +85,6 @@ public class LocalNotificationTemplate
 {
 	public int Id;
 	public string Title, Message;
-	public int DelaySeconds;
 }
 
 public class AndroidNotificationManager
@@ -101,7 +100,7 @@ public class AndroidNotificationManager
 
 	public int ScheduleLocalNotification(string title, string message, int seconds)
 	{
-		LocalNotificationTemplate n = new LocalNotificationTemplate { Id = pending.Count + 1, Title = title, Message = message, DelaySeconds = seconds };
+		LocalNotificationTemplate n = new LocalNotificationTemplate { Id = pending.Count + 1, Title = title, Message = message };
 		pending.Add(n);
 		Console.WriteLine("[notification] #" + n.Id + " \"" + title + ": " + message + "\" in " + seconds / 3600 + " h");
 		return n.Id;

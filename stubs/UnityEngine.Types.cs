@@ -42,7 +42,7 @@ namespace UnityEngine
 		public static float time => World.frameCount / 30f;
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { None = 0, Escape = 27, Space = 32 }
 
 	public static class Input
 	{
@@ -130,10 +130,9 @@ namespace UnityEngine
 	{
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool isPlaying { get; private set; }
 
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public struct AnimatorStateInfo

@@ -128,8 +128,6 @@ namespace UnityEngine
 		public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
 
 		public Transform parent { get => parentValue; set => SetParent(value); }
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.GetEnumerator();
 
 		public void SetParent(Transform newParent)
@@ -358,7 +356,6 @@ namespace UnityEngine
 			{
 				case WaitForSeconds _: return Time.time >= c.until - 0.0001f;
 				case AsyncOperation op: return op.isDone;
-				case Coroutine inner: return inner.done;
 				default: return frameCount > c.frame;
 			}
 		}
