@@ -113,10 +113,19 @@ public class Player
 		return g;
 	}
 
-	static Text Txt(string name, GameObject parent, string text = "") => Obj(name, parent).AddComponent<Text>().With(t => t.text = text);
+	static Text Txt(string name, GameObject parent, string text = "")
+	{
+		Text label = Obj(name, parent).AddComponent<Text>();
+		label.text = text;
+		return label;
+	}
 
-	static Image Img(string name, GameObject parent, Sprite sprite = null, bool active = true) =>
-		Obj(name, parent, active).AddComponent<Image>().With(i => i.sprite = sprite);
+	static Image Img(string name, GameObject parent, Sprite sprite = null, bool active = true)
+	{
+		Image image = Obj(name, parent, active).AddComponent<Image>();
+		image.sprite = sprite;
+		return image;
+	}
 
 	static GameObject Btn(string name, GameObject parent, params UnityAction[] calls)
 	{
@@ -313,15 +322,5 @@ public class Player
 		game.jawabanButtonPrefab.AddComponent<Animator>();
 		game.jawabanButtonPrefab.AddComponent<AudioSource>();
 		Txt("Label", game.jawabanButtonPrefab);
-	}
-}
-
-static class Setup
-{
-	/// <summary>Sets up a new component in one expression.</summary>
-	public static T With<T>(this T component, Action<T> setup)
-	{
-		setup(component);
-		return component;
 	}
 }

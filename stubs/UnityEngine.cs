@@ -262,17 +262,7 @@ namespace UnityEngine
 		internal static int suppress, frameCount, lastPoint;
 		internal static UI.Button click;
 
-		internal static IEnumerable<GameObject> Active()
-		{
-			Stack<GameObject> stack = new Stack<GameObject>(roots.Where(r => r.activeSelf).Reverse());
-			while (stack.Count > 0)
-			{
-				GameObject g = stack.Pop();
-				yield return g;
-				foreach (Transform child in g.transform.children.AsEnumerable().Reverse())
-					if (child.gameObject.activeSelf) stack.Push(child.gameObject);
-			}
-		}
+		internal static IEnumerable<GameObject> Active() => roots.Where(r => r.activeSelf).SelectMany(r => Tree(r, true));
 
 		static IEnumerable<GameObject> Tree(GameObject root, bool activeOnly = false) =>
 			new[] { root }.Concat(root.transform.children.ToList().Where(c => !activeOnly || c.gameObject.activeSelf).SelectMany(c => Tree(c.gameObject, activeOnly)));
