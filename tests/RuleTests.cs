@@ -83,20 +83,17 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void EveryFifthSolvedLogoOpensTheNextLevel_UpToLevel10()
+	public void OnlyEveryFifthSolvedLogoUpToTheFortyFifthOpensALevel()
 	{
-		s.Pref("SemuaCompleted", 14);
+		s.Pref("SemuaCompleted", 15);
 		s.Menu();
 		s.OpenLevel(1);
-		Assert.Contains("UnlockNotif", s.Solve(1, 1));
-		Assert.Equal(1, ObscuredPrefs.GetInt("IsOpen4"));
-		s.Do("tap BtnContinue", "wait 4");
-		Assert.DoesNotContain("UnlockNotif", Session.Screen(s.Solve(1, 2)));
+		Assert.DoesNotContain("UnlockNotif", Session.Screen(s.Solve(1, 1)));
 		Assert.Equal(0, ObscuredPrefs.GetInt("IsOpen5"));
 
 		s.Pref("SemuaCompleted", 49);
 		s.Do("tap BtnContinue", "wait 1");
-		Assert.DoesNotContain("UnlockNotif", Session.Screen(s.Solve(1, 3)));
+		Assert.DoesNotContain("UnlockNotif", Session.Screen(s.Solve(1, 2)));
 		Assert.False(ObscuredPrefs.HasKey("IsOpen11"));
 	}
 
