@@ -16,11 +16,14 @@ namespace UnityEngine
 		{
 			get
 			{
-				string path = dataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "LogoQuizPlayer");
-				Directory.CreateDirectory(path);
-				return path;
+				if (dataPath == null) persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "LogoQuizPlayer");
+				return dataPath;
 			}
-			set { dataPath = value; }
+			set
+			{
+				Directory.CreateDirectory(value);
+				dataPath = value;
+			}
 		}
 
 		public static void LoadLevel(string name) => World.QueueLoad(name, false);
