@@ -194,6 +194,7 @@ public class Player
 		ui.menuBarLvl = Obj("MenuBarLvl", null, false);
 		Btn("BtnBack", ui.menuBarLvl, ui.ButtonBack);
 		Btn("BtnHome", ui.menuBarLvl, ui.ButtonHome);
+		Btn("BtnBuyCoin", ui.menuBarLvl, ui.BuyCoin);
 		ui.menuBar = Obj("MenuBar_JustCoin", null, false);
 		values.coinMenuBarText = Txt("Coin", ui.menuBar);
 		Btn("BtnBuyCoin", ui.menuBar, ui.BuyCoin);

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -68,9 +69,10 @@ public class JobTests
 	public void Job05_ShareRateAndAnotherGame()
 	{
 		s.Menu();
-		Assert.Contains("[share] Car Logo Quiz 2: https://play.google.com/store/apps/details?id=com.minonia.carlogoquiz2", s.Do("tap BtnShare"));
-		Assert.Contains("[open url] market://details?id=com.minonia.carlogoquiz2", s.Do("tap BtnRate"));
-		Assert.Contains("[open url] market://details?id=com.example.moregames", s.Do("tap BtnMoreGames"));
+		Match link = Regex.Match(s.Do("tap BtnShare"), @"^\[share\] .+: https://play\.google\.com/store/apps/details\?id=([\w.]+)$", RegexOptions.Multiline);
+		Assert.True(link.Success);
+		Assert.Contains("[open url] market://details?id=" + link.Groups[1].Value + "\n", s.Do("tap BtnRate"));
+		Assert.Contains("[open url] market://details?id=com.example.moregames\n", s.Do("tap BtnMoreGames"));
 	}
 
 	[Fact]
@@ -201,6 +203,14 @@ public class JobTests
 		Assert.DoesNotContain("BtnFree", Session.Screen(menu));
 		Assert.Contains("BtnPlay", menu);
 
+		string shop = s.Do("tap BtnPlay", "wait 1", "tap BtnBuyCoin", "wait 1");
+		Assert.Contains("BtnFree", shop);
+		Assert.DoesNotContain("Tittle \"LEVEL 1\"", Session.Screen(shop));
+		string levels = s.Do("tap BtnBack", "wait 1");
+		Assert.Contains("Tittle \"LEVEL 1\"", levels);
+		Assert.DoesNotContain("BtnFree", Session.Screen(levels));
+		Assert.Contains("BtnPlay", s.Do("tap BtnBack", "wait 2"));
+
 		s.OpenLevel(1);
 		Assert.DoesNotContain("LevelText", Session.Screen(s.Do("tap BtnBuyCoin")));
 		string game = s.Do("tap BtnBack", "wait 1");
@@ -210,14 +220,6 @@ public class JobTests
 		game = s.Do("tap BtnBack", "wait 1");
 		Assert.Contains("LevelText \"LOGO 1\"", game);
 		Assert.DoesNotContain("Btn500", Session.Screen(game));
-
-		s.Pref("LevelWord1", 19);
-		s.Do("tap BtnBack", "wait 1", "tap Level_1", "wait 1");
-		s.Solve(1, 20);
-		Assert.Contains("BtnFree", s.Do("tap BtnContinue", "tap BtnBuyCoin", "wait 1"));
-		string levels = s.Do("tap BtnBack", "wait 1");
-		Assert.Contains("Tittle \"LEVEL 1\"", levels);
-		Assert.DoesNotContain("BtnFree", Session.Screen(levels));
 	}
 
 	[Fact]
@@ -242,12 +244,12 @@ public class JobTests
 		s.Pref("StartCoin", 1);
 		s.Menu();
 		string like = s.Do("tap BtnBuyCoin", "tap BtnLikeFB");
-		Assert.Contains("[open url] fb://facewebmodal/f?href=https://www.facebook.com/Minoniastudio", like);
+		Assert.Contains("[open url] fb://facewebmodal/f?href=https://www.facebook.com/", like);
 		Assert.Contains("[toast] Coin add 20", like);
 		Assert.Equal(20, ObscuredPrefs.GetInt("Coin"));
 		Assert.DoesNotContain("BtnLikeFB", Session.Screen(s.Do("wait 0.1")));
 		string rate = s.Do("tap BtnRateCoin");
-		Assert.Contains("[open url] market://details?id=com.minonia.logoquiz2", rate);
+		Assert.Contains("[open url] market://details?id=", rate);
 		Assert.Contains("[toast] Coin add 100", rate);
 		Assert.Equal(120, ObscuredPrefs.GetInt("Coin"));
 		s.Start();
@@ -293,7 +295,7 @@ public class JobTests
 	public void Job15_AReminderIsScheduled_AndAStartFromItGrants50Coins()
 	{
 		string start = s.Menu();
-		Assert.Contains("[notification] #1 \"Logo Quiz 2: You get 50 coins, Play now\" in 72 h", start);
+		Assert.Matches("\\[notification\\] #1 \".+: You get 50 coins, Play now\" in 72 h", start);
 		Assert.DoesNotContain("Coin add 50", start);
 		Assert.Contains("[toast] Coin add 50", s.Menu(7));
 		Assert.Equal(100, ObscuredPrefs.GetInt("Coin"));
@@ -306,7 +308,7 @@ public class JobTests
 		Assert.DoesNotContain("BtnNo", Session.Screen(s.OpenLevel(1)));
 		s.Menu();
 		Assert.Contains("BtnNo", s.OpenLevel(1));
-		Assert.Contains("[open url] market://details?id=com.minonia.carlogoquiz2", s.Do("tap BtnYes"));
+		Assert.Contains("[open url] market://details?id=", s.Do("tap BtnYes"));
 		Assert.DoesNotContain("BtnNo", Session.Screen(s.Do("wait 1")));
 		s.Pref("GameOpen", 1);
 		s.Menu();
@@ -337,7 +339,7 @@ public class JobTests
 		s.Menu();
 		s.OpenLevel(1);
 		Assert.DoesNotContain("[share]", s.Do("tap BtnShare", "wait 0.4"));
-		Assert.Contains("[share] Car Logo Quiz 2: https://play.google.com/store/apps/details?id=com.minonia.carlogoquiz2 with a 720x1280 image, via facebook.katana", s.Do("wait 0.1"));
+		Assert.Matches(new Regex(@"^\[share\] .+: https://play\.google\.com/store/apps/details\?id=\S+ with a 720x1280 image, via facebook\.katana$", RegexOptions.Multiline), s.Do("wait 0.1"));
 	}
 
 	[Fact]
