@@ -23,9 +23,12 @@ public class GameServices : MonoBehaviour
             Destroy(gameObject);
         }
 
-        // Runs even on a copy being destroyed, so each scene load adds another handler and another
-        // connect call.
-        GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
+        // Only the surviving instance listens; a copy's connect call still reaches it, so each
+        // result submits the score once.
+        if (gameServices == this)
+        {
+            GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
+        }
         SA_Singleton<GooglePlayConnection>.Instance.Connect();
     }
 

@@ -180,6 +180,9 @@ public class Game_Handler : MonoBehaviour {
             ObscuredPrefs.SetInt("RandomHurufGenerate" + currentLevel, 1);
             Save();
         }
+        // Seeded again, so the tiles are drawn alike whether or not the extra letters were just
+        // picked, and the saved indexHurufDelete still lines up with them on a later load.
+        UnityEngine.Random.seed = ObscuredPrefs.GetInt("LevelWord" + currentLevel) + 1;
 
 
         // Each letter that is not pre-revealed and not a space, "-" or "'" goes onto a random free
@@ -420,13 +423,13 @@ public class Game_Handler : MonoBehaviour {
                 else if (clickedObject.name.Contains("fieldAnswer")) {
                     if (!win) {
                         // Clicking a filled slot frees the first disabled tile that shows the same
-                        // letter. The tile's link to the slot is only by letter text, and the loop
-                        // has no break, so every disabled tile with that letter is re-enabled and
-                        // lettersPressed drops once for each.
+                        // letter and that no hint removed or used (indexHurufDelete). The tile's
+                        // link to the slot is only by letter text; the slot's text is cleared on
+                        // the first match, so one tile is freed.
                         for (int i = 0; i < hurufButton.Length; i++) {
 
                             //check if the letter button is deactivated
-                            if (!hurufButton[i].GetComponent<Collider2D>().enabled) {
+                            if (!hurufButton[i].GetComponent<Collider2D>().enabled && indexHurufDelete[i] != 1) {
 
                                 //check if the letter button is the same with the one clicked in jawabanButton
                                 if (hurufButton[i].GetComponentInChildren<Text>().text == clickedObject.transform.GetComponentInChildren<Text>().text) {
@@ -530,7 +533,7 @@ public class Game_Handler : MonoBehaviour {
         }
 
         //show notif salah jika semuanya sudah diisi
-        if (jawabanButton[word.Length - 1].GetComponentInChildren<Text>().text != string.Empty && !win && lettersPressed == word.Length && !addCounterSalah) {
+        if ((jawabanButton[word.Length - 1] == null || jawabanButton[word.Length - 1].GetComponentInChildren<Text>().text != string.Empty) && !win && lettersPressed == word.Length && !addCounterSalah) {
             GetComponent<PlayUI>().WrongAnswer();
             addCounterSalah = true;
             counterSalah++;

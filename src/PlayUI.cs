@@ -95,6 +95,7 @@ public class PlayUI : MenuUI {
 	
 	IEnumerator PostScreenshot(){
 		yield return new WaitForSeconds(0.5f);
+		yield return new WaitForEndOfFrame();
 		int width = Screen.width;
 		int height = Screen.height;
 		Texture2D tex = new Texture2D(width, height, TextureFormat.RGB24, false);

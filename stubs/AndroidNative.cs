@@ -36,7 +36,7 @@ public static class AndroidSocialGate
 		Console.WriteLine("[share] " + caption + ": " + message);
 
 	public static void StartShareIntent(string caption, string message, Texture2D texture, string packageNamePattern) =>
-		Console.WriteLine("[share] " + caption + ": " + message + " with a " + texture.width + "x" + texture.height + " image, via " + packageNamePattern);
+		Console.WriteLine("[share] " + caption + ": " + message + " with a " + (texture.holdsScreen ? "" : "blank ") + texture.width + "x" + texture.height + " image, via " + packageNamePattern);
 }
 
 public class GooglePlayConnectionResult

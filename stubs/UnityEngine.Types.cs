@@ -167,7 +167,15 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public void ReadPixels(Rect source, int destX, int destY) { }
+		/// <summary>The stand-in's own: whether the screen was read into it.</summary>
+		internal bool holdsScreen;
+
+		/// <summary>As in Unity, the screen can be read only once the frame is drawn; else an error is logged.</summary>
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			if (World.drawingFrame) holdsScreen = true;
+			else Debug.Log("ReadPixels was called to read pixels from system frame buffer, while not inside drawing frame.");
+		}
 		public void Apply() { }
 	}
 

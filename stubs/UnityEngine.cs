@@ -190,6 +190,9 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
+	/// <summary>Resumes once the frame is drawn, where the screen can be read.</summary>
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
@@ -261,6 +264,7 @@ namespace UnityEngine
 		internal static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static int suppress, frameCount, lastPoint;
 		internal static UI.Button click;
+		internal static bool drawingFrame;
 
 		internal static IEnumerable<GameObject> Active() => roots.Where(r => r.activeSelf).SelectMany(r => Tree(r, true));
 
@@ -346,6 +350,7 @@ namespace UnityEngine
 			{
 				case WaitForSeconds _: return Time.time >= c.until - 0.0001f;
 				case AsyncOperation op: return op.isDone;
+				case WaitForEndOfFrame _: return drawingFrame;
 				default: return frameCount > c.frame;
 			}
 		}
@@ -390,12 +395,16 @@ namespace UnityEngine
 				if (Live(mb) && mb.started) Send(mb, "Update");
 			foreach (Coroutine c in coroutines.ToList())
 				if (!c.done && Ready(c)) Step(c);
-			coroutines.RemoveAll(c => c.done);
 			foreach (var call in invokes.Where(i => Time.time >= i.at - 0.0001f).ToList())
 			{
 				invokes.Remove(call);
 				if (!call.owner.destroyed) Send(call.owner, call.method);
 			}
+			drawingFrame = true;
+			foreach (Coroutine c in coroutines.ToList())
+				if (!c.done && c.routine.Current is WaitForEndOfFrame) Step(c);
+			drawingFrame = false;
+			coroutines.RemoveAll(c => c.done);
 			foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
 			destroyQueue.Clear();
 			Input.mouseUp = false;

@@ -183,6 +183,23 @@ public class JobTests
 		Assert.Equal(new string('_', Session.Answer(1, 1).Length), Session.Slots(screen));
 	}
 
+	[Fact]
+	public void Job09_ATappedSlotGivesBackItsOwnTile_NotTheOneARevealUsed()
+	{
+		s.Pref("StartCoin", 1);
+		s.Pref("Coin", 1000);
+		s.Pref("LevelWord1", 9);
+		s.Menu();
+		s.OpenLevel(1);
+		string word = Session.Answer(1, 10), last = word.Substring(word.Length - 1);
+		s.Do("tap " + last + "_buttonLeter#2");
+		s.Type(word.Replace(last, ""));
+		s.Do("tap BtnReveal");
+		string[] tiles = Session.Screen(s.Do("tap " + word[0] + "_fieldAnswer")).Split('\n').Where(l => l.Contains(last + "_buttonLeter")).ToArray();
+		Assert.EndsWith(" off", tiles[0]);
+		Assert.DoesNotContain(" off", tiles[1]);
+	}
+
 	static string Board(string output) =>
 		string.Join("\n", Session.Screen(output).Split('\n').Where(l => l.Contains("_fieldAnswer") || l.Contains("_buttonLeter") || l.Contains("Label")));
 
