@@ -235,7 +235,7 @@ public class Game_Handler : MonoBehaviour {
     void InstantiateButtonLetter() {
         for (int i = 0; i < 16; i++) {
             //instatiate prefab
-            hurufButton[i] = Instantiate(hurufButtonPrefab) as GameObject;
+            hurufButton[i] = Instantiate(hurufButtonPrefab);
 
             RectTransform rectHuruf = hurufButton[i].GetComponent<RectTransform>();
 
@@ -251,7 +251,7 @@ public class Game_Handler : MonoBehaviour {
 
             // The "buttonLeter" suffix is what ClickDetections matches on to recognise a tile.
             hurufButton[i].name = hurufLetter[i] + "_buttonLeter";
-            hurufButton[i].GetComponentInChildren<Text>().text = hurufLetter[i].ToString();
+            hurufButton[i].GetComponentInChildren<Text>().text = hurufLetter[i];
         }
     }
 
@@ -319,7 +319,7 @@ public class Game_Handler : MonoBehaviour {
                 // Slots are stored at the same index as the character in word. Entries for
                 // punctuation and spaces stay null, which is why later loops check for null or
                 // skip those characters.
-                jawabanButton[i] = Instantiate(jawabanButtonPrefab.gameObject) as GameObject;
+                jawabanButton[i] = Instantiate(jawabanButtonPrefab);
                 RectTransform rectJawaban = jawabanButton[i].GetComponent<RectTransform>();
 
                 rectJawaban.SetParent(parentJawabanButton.transform);
@@ -331,7 +331,7 @@ public class Game_Handler : MonoBehaviour {
             else if (word[i].ToString() == "-") {
                 // Punctuation is drawn as a transparent, uninteractive cell and is not stored in
                 // jawabanButton.
-                GameObject tandaStrip = Instantiate(jawabanButtonPrefab.gameObject) as GameObject;
+                GameObject tandaStrip = Instantiate(jawabanButtonPrefab);
 
                 tandaStrip.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
                 tandaStrip.GetComponentInChildren<Text>().text = "-";
@@ -344,7 +344,7 @@ public class Game_Handler : MonoBehaviour {
                 tandaStrip.name = "Strip";
             }
             else if (word[i].ToString() == "'") {
-                GameObject tandaPetik = Instantiate(jawabanButtonPrefab.gameObject) as GameObject;
+                GameObject tandaPetik = Instantiate(jawabanButtonPrefab);
 
                 tandaPetik.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
                 tandaPetik.GetComponentInChildren<Text>().text = "'";
@@ -357,7 +357,7 @@ public class Game_Handler : MonoBehaviour {
                 tandaPetik.name = "Petik";
             }
             else if (word[i].ToString() == " " && stringWord.Length > 3) {
-                GameObject tandaSpasi = Instantiate(jawabanButtonPrefab.gameObject) as GameObject;
+                GameObject tandaSpasi = Instantiate(jawabanButtonPrefab);
 
                 tandaSpasi.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
                 tandaSpasi.GetComponentInChildren<Text>().text = " ";
@@ -397,7 +397,7 @@ public class Game_Handler : MonoBehaviour {
                                 //check if it's not "."
                                 if (word[i].ToString() != "." && word[i].ToString() != " " && word[i].ToString() != "-" && word[i].ToString() != "'" && jawabanButton[i].GetComponentInChildren<Text>().text == string.Empty) {
 
-                                    jawabanButton[i].GetComponentInChildren<Text>().text = clickedObject.gameObject.GetComponentInChildren<Text>().text;
+                                    jawabanButton[i].GetComponentInChildren<Text>().text = clickedObject.GetComponentInChildren<Text>().text;
                                     jawabanButton[i].GetComponent<Collider2D>().enabled = true;
                                     jawabanButton[i].GetComponent<Image>().sprite = bgJawabanIsi;
 

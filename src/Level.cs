@@ -74,12 +74,12 @@ public class Level : MonoBehaviour
 		
 		if(ObscuredPrefs.GetInt("IsOpen"+lvlNum) == 0)
 		{
-			icon.GetComponent<Image>().sprite = lvlIconLock;
+			icon.sprite = lvlIconLock;
 			tempButton.interactable = false;
 		}
 		else
 		{
-			icon.GetComponent<Image>().sprite = lvlIconSprite;
+			icon.sprite = lvlIconSprite;
 			tempButton.interactable = true;
 		}
 		
@@ -87,11 +87,11 @@ public class Level : MonoBehaviour
 		
 		progress.text = completedLogo + "/" + jmlLogo;
 		
-		progressBar.transform.localScale = new Vector3((float)completedLogo / (float)jmlLogo, 1, 1);
+		progressBar.transform.localScale = new Vector3((float)completedLogo / jmlLogo, 1, 1);
 		
 		if(completedLogo == jmlLogo)
 		{
-			icon.GetComponent<Image>().sprite = lvlIconClear;
+			icon.sprite = lvlIconClear;
 			tempButton.interactable = false;
 		}
 	}

@@ -23,7 +23,7 @@ public class LevelMenuUI : MonoBehaviour
 		
 		for (int i=0; i<jmlLvl; i++)
 		{
-			GameObject lvl = Instantiate (lvlPrefab) as GameObject;
+			GameObject lvl = Instantiate (lvlPrefab);
 			
 			lvl.transform.parent = lvlParent.transform;
 			

@@ -125,7 +125,7 @@ public class MainMenuUI : MenuUI {
 				GameObject.Find("AdHandler").GetComponent<AdHandler>().ShowBanner();
 			}else{
 				// Closing gameplay destroys its root object and returns to level selection.
-				Destroy(GameObject.Find("GamePlay").gameObject);
+				Destroy(GameObject.Find("GamePlay"));
 				gamePlayLoaded = false;
 				BarJCoinHide();
 				PanelShow(menuLevel);
@@ -138,9 +138,8 @@ public class MainMenuUI : MenuUI {
 	public void BuyCoin(){
 		PanelHide(menuSide);
 		PanelShow(getCoinPanel);
-		// The bool cast uses Unity's null check, so a destroyed or unassigned menuLevel is
-		// skipped.
-		if((bool)menuLevel)
+		// Unity's null check skips a destroyed or unassigned menuLevel.
+		if(menuLevel)
 		if(menuLevel.activeSelf){
 			PanelHide(menuLevel);
 			lastActiveMenu = menuLevel;

@@ -19,7 +19,7 @@ public class MenuUI : MonoBehaviour {
 
 	public void PanelShow(GameObject panel){
 		panel.SetActive(true);
-		if((bool)panel.GetComponent<Animator>()){
+		if(panel.GetComponent<Animator>()){
 			panel.GetComponent<Animator>().SetBool("Show",true);
 		}
 	}
@@ -33,7 +33,7 @@ public class MenuUI : MonoBehaviour {
 	}
 
 	IEnumerator Hide(GameObject panel){
-		if((bool)panel.GetComponent<Animator>()){
+		if(panel.GetComponent<Animator>()){
 			panel.GetComponent<Animator>().SetBool("Show",false);
 		}
 		yield return new WaitForSeconds(0.5f);

@@ -21,7 +21,7 @@ public class PlayUI : MenuUI {
 		levelAnim.SetTrigger("Show");
 		// The menu bar and coin panel are borrowed from the main menu scene, which must already be
 		// loaded.
-		menuBar = GameObject.Find("MenuBar_JustCoin").gameObject;
+		menuBar = GameObject.Find("MenuBar_JustCoin");
 		getCoinPanel = GameObject.Find("Scripts").GetComponent<MainMenuUI>().getCoinPanel;
 		GameObject.Find("AdHandler").GetComponent<AdHandler>().ShowBanner();
 	}
