@@ -92,8 +92,8 @@ public class Game_Handler : MonoBehaviour {
 
         setImageAndWord();
 
-        hurufButton = new GameObject[16];
-        indexHurufDelete = new int[16];
+        hurufButton = new GameObject[hurufLetter.Length];
+        indexHurufDelete = new int[hurufLetter.Length];
         jawabanButton = new GameObject[word.Length];
         indexJawabanReveal = new int[30];
         indexSisaJawabanReveal = new int[30];
@@ -210,7 +210,7 @@ public class Game_Handler : MonoBehaviour {
     /// placed, because with no free tile it would never stop.
     /// </summary>
     void CombineLetters() {
-        int rnd = UnityEngine.Random.Range(0, 16);
+        int rnd = UnityEngine.Random.Range(0, hurufLetter.Length);
         if (hurufLetter[rnd] == null) {
             hurufLetter[rnd] = word[indexHuruf].ToString();
         }
@@ -223,17 +223,17 @@ public class Game_Handler : MonoBehaviour {
     /// Empty tiles and tiles holding punctuation are filled with random decoy letters from A to Z.
     /// </summary>
     void ArraySpaceFilling() {
-        for (int i = 0; i < 16; i++) {
+        for (int i = 0; i < hurufLetter.Length; i++) {
             //if space in array is still null
             if (hurufLetter[i] == null || hurufLetter[i] == " " || hurufLetter[i] == "." || hurufLetter[i] == "-" || hurufLetter[i] == "'") {
-                int rnd = UnityEngine.Random.Range(0, 26);
+                int rnd = UnityEngine.Random.Range(0, alphabet.Length);
                 hurufLetter[i] = alphabet[rnd];
             }
         }
     }
 
     void InstantiateButtonLetter() {
-        for (int i = 0; i < 16; i++) {
+        for (int i = 0; i < hurufButton.Length; i++) {
             //instatiate prefab
             hurufButton[i] = Instantiate(hurufButtonPrefab);
 
@@ -558,8 +558,7 @@ public class Game_Handler : MonoBehaviour {
     public void HintRevealLetter() {
         if (lettersPressed < word.Length) {
             if (ObscuredPrefs.GetInt("Coin") >= 60) {
-                int rnd = UnityEngine.Random.Range(0, jawabanButton.Length);
-                int indexTerpilih = rnd;
+                int indexTerpilih = UnityEngine.Random.Range(0, jawabanButton.Length);
                 if (word[indexTerpilih].ToString() != "." && word[indexTerpilih].ToString() != " " && word[indexTerpilih].ToString() != "-" && word[indexTerpilih].ToString() != "'") {
                     if (jawabanButton[indexTerpilih].GetComponentInChildren<Text>().text == string.Empty) {
                         jawabanButton[indexTerpilih].GetComponentInChildren<Text>().text = word[indexTerpilih].ToString();

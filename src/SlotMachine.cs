@@ -79,7 +79,6 @@ public class SlotMachine : MonoBehaviour {
 		}
 		coinGet = arraySlot[indexSlotSel];
 		jumlahSpin ++;
-		coinGet = arraySlot[indexSlotSel];
 	}
 	public void ButtonSpin(){
 		StartCoroutine("StartSpinning");
