@@ -38,8 +38,8 @@ public class Game_Handler : MonoBehaviour {
     public Sprite[] winTittleObjs;
     public Image winTittle;
 
-    private bool slashFounded = false;
-    private int positionSlash = 0;
+    private bool dotFound = false;
+    private int positionDot = 0;
     private int lettersPressed = 0;
     private string[] jawabanPlayerArray;
     private bool win = false;
@@ -106,7 +106,7 @@ public class Game_Handler : MonoBehaviour {
         SepareWord();
         // This seeds lettersPressed with the count of punctuation and spaces, so lettersPressed
         // reaches word.Length once every letter slot is filled. Only the first "." is counted.
-        veryLongWordCheck();
+        CountNonLetters();
         AnswerFields();
 
         // Saved hint state is applied only after the tiles and slots exist. CekRevealJawaban also
@@ -255,11 +255,11 @@ public class Game_Handler : MonoBehaviour {
         }
     }
 
-    void veryLongWordCheck() {
+    void CountNonLetters() {
         for (int i = 0; i < word.Length; i++) {
-            if (word[i].ToString() == "." && !slashFounded) {
-                positionSlash = i;
-                slashFounded = true;
+            if (word[i].ToString() == "." && !dotFound) {
+                positionDot = i;
+                dotFound = true;
                 lettersPressed = lettersPressed + 1;
             }
 
@@ -611,7 +611,7 @@ public class Game_Handler : MonoBehaviour {
                             }
                         }
 
-                        //if no letterbutton and answer button is the same, plussslash
+                        //if no letterbutton and answer button is the same, count the revealed letter
                         if (!setAlreadyClick)
                             lettersPressed++;
 
